@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PlayerNameDerivator : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+        GetComponent<Text>().text = UIStartManager.playerName;
+    }
+}
