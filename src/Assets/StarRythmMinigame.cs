@@ -38,6 +38,7 @@ public class StarRythmMinigame : MonoBehaviour
             starIdentifierFinal = int.Parse(this.gameObject.name.Substring(9, 2));
         }
         Debug.Log("This is the Star #: " + starIdentifierFinal);
+        thisStarCorrectAnswer = rythmManagerGet.GetComponent<RythmManager>().correctAnswersGeneral[starIdentifierFinal];
         GetComponent<SphereCollider>().enabled = false;
         StartCoroutine(rythmMinigame());
     }
