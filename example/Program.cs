@@ -9,7 +9,8 @@ using UnityEngine.UI;
 Scenes.Register();
 Application.LoadLevel(0);
 SceneManager.Frame();
-Console.WriteLine("Commands: click NAME, type NAME TEXT, wait SECONDS, look, quit");
+const string commands = "Commands: click NAME, type NAME TEXT, wait SECONDS, look, quit";
+Console.WriteLine(commands);
 string line;
 while (Application.isPlaying && (line = Console.ReadLine()) != null)
 {
@@ -35,5 +36,5 @@ while (Application.isPlaying && (line = Console.ReadLine()) != null)
         }
     }
     else if (words[0] == "quit") Application.Quit();
-    else if (words[0] != "click") Console.WriteLine("Commands: click NAME, type NAME TEXT, wait SECONDS, look, quit");
+    else if (words[0] != "click") Console.WriteLine(commands);
 }
