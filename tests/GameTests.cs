@@ -167,6 +167,20 @@ public class GameTests : IDisposable
         Assert.False(SceneManager.Click("LupusStar00"));
     }
 
+    [Fact]
+    public void AHarmonyAnswerEndsItsRoundSoTheNextRoundRunsAlone()
+    {
+        ReachHarmony();
+        var manager = Find("HarmonyManager").GetComponent<HarmonyManager>();
+        Click("Understood");
+        SceneManager.Wait(3.5f);
+        Click("HercuStar00");
+        SceneManager.Wait(0.8f);
+        Assert.All(manager.candidatesToCreate, star => Assert.True(manager.listOfAllClickableStars[star].activeInHierarchy));
+        SceneManager.Wait(3.8f);
+        Assert.DoesNotContain(manager.candidatesToCreate, star => manager.listOfAllClickableStars[star].activeInHierarchy);
+    }
+
     void Enter()
     {
         Click("StartButton");

@@ -59,7 +59,16 @@ namespace UnityEngine
     {
         internal bool started;
 
-        public void StartCoroutine(System.Collections.IEnumerator routine) => SceneManager.StartRoutine(routine);
+        public Coroutine StartCoroutine(System.Collections.IEnumerator routine) => SceneManager.StartRoutine(routine);
+
+        public void StopCoroutine(Coroutine routine) => SceneManager.StopRoutine(routine);
+    }
+
+    public class Coroutine
+    {
+        internal System.Collections.IEnumerator body;
+        internal int frame;
+        internal double wakeAt;
     }
 
     public class WaitForSeconds

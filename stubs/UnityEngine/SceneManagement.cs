@@ -10,17 +10,10 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        class Routine
-        {
-            public IEnumerator body;
-            public int frame;
-            public double wakeAt;
-        }
-
         public static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         public static readonly List<GameObject> objects = new List<GameObject>();
         public static int activeScene = -1;
-        static readonly List<Routine> routines = new List<Routine>();
+        static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly Dictionary<(Type, string), MethodInfo> callbacks = new Dictionary<(Type, string), MethodInfo>();
         static int frameCount, sceneToLoad = -1;
 
@@ -64,13 +57,20 @@ namespace UnityEngine.SceneManagement
             return true;
         }
 
-        internal static void StartRoutine(IEnumerator body)
+        internal static Coroutine StartRoutine(IEnumerator body)
         {
-            var routine = new Routine { body = body };
+            var routine = new Coroutine { body = body };
             if (Step(routine)) routines.Add(routine);
+            return routine;
         }
 
-        static bool Step(Routine routine)
+        internal static void StopRoutine(Coroutine routine)
+        {
+            routine.wakeAt = double.MaxValue;
+            routines.Remove(routine);
+        }
+
+        static bool Step(Coroutine routine)
         {
             bool running = false;
             Guard(() => running = routine.body.MoveNext());

@@ -31,6 +31,7 @@ public class HarmonyManager : MonoBehaviour
     public int harmonyScore, harmonyPass, constellationChosen;
     public bool enableEnding, startGame = true;
     public static int harmonyMinigameResult;
+    Coroutine harmonyLoop;
 
     
 
@@ -85,7 +86,7 @@ public class HarmonyManager : MonoBehaviour
     void initializeGame()
     {
         helpPad.SetActive(false);
-        StartCoroutine(StartHarmonyGame());
+        harmonyLoop = StartCoroutine(StartHarmonyGame());
     }
 
     void restartScene()
@@ -404,7 +405,10 @@ public class HarmonyManager : MonoBehaviour
             StartCoroutine(EndOfMinigame());
         }
         else
-            StartCoroutine(StartHarmonyGame());
+        {
+            StopCoroutine(harmonyLoop);
+            harmonyLoop = StartCoroutine(StartHarmonyGame());
+        }
     }
 
     public IEnumerator EndOfMinigame()
