@@ -168,6 +168,19 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void AMelodyAnswerMovesTheCameraOnToTheNextStarEvenRightAfterTheLastMove()
+    {
+        Enter();
+        Click("Understood");
+        Click("LupusPath");
+        Click("LupusStar00");
+        SceneManager.Wait(1.1f);
+        Click("PianoTile1");
+        SceneManager.Wait(4);
+        Assert.Equal(Find("MelodyManager").GetComponent<MelodyManager>().lupusNodes[1], Find("WishCamera").transform.position);
+    }
+
+    [Fact]
     public void AHarmonyAnswerEndsItsRoundSoTheNextRoundRunsAlone()
     {
         ReachHarmony();
@@ -254,7 +267,8 @@ public class GameTests : IDisposable
         var chosen = new List<string>();
         Click("Understood");
         Click("DracoPath");
-        SceneManager.Wait(3);
+        SceneManager.Wait(3.8f);
+        Assert.False(Shown("Indications"));
         var answers = Find("RythmManager").GetComponent<RythmManager>().correctAnswersDraco;
         for (int n = 0; n < 16; n++)
         {

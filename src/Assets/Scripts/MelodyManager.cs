@@ -16,6 +16,7 @@ public class MelodyManager : MonoBehaviour {
     public int switchToPlayOn, constellationChosen;
     public Vector3[] lupusNodes, capricornNodes, taurusNodes;
     public bool cameraMovEnabled, enableEnding;
+    bool movementStopping;
     public int nextNode;
     public int[] correctAnswersLupus;
     public int[] correctAnswersCapri;
@@ -179,8 +180,11 @@ public class MelodyManager : MonoBehaviour {
 
     public IEnumerator stopMovement()
     {
+        if (movementStopping) yield break;
+        movementStopping = true;
         yield return new WaitForSeconds(2.0f);
         cameraMovEnabled = false;
+        movementStopping = false;
         indications.SetActive(true);
         yield return new WaitForSeconds(1.5f);
         indications.SetActive(false);

@@ -16,6 +16,7 @@ public class RythmManager : MonoBehaviour {
     public int switchToPlayOn, constellationChosen;
     public Vector3[] dracoNodes, hydraNodes;
     public bool cameraMovEnabled, enableEnding;
+    bool movementStopping;
     public int nextNode;
     public int noteWasPlayed;
     public int[] correctAnswersDraco;
@@ -153,8 +154,11 @@ public class RythmManager : MonoBehaviour {
 
     public IEnumerator stopMovement()
     {
+        if (movementStopping) yield break;
+        movementStopping = true;
         yield return new WaitForSeconds(2.0f);
         cameraMovEnabled = false;
+        movementStopping = false;
         indications.SetActive(true);
         indications.GetComponent<Text>().text = "Click the Star to Start!" ;
         yield return new WaitForSeconds(1.5f);
