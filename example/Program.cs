@@ -23,7 +23,8 @@ while (Application.isPlaying && (line = Console.ReadLine()) != null)
         if (field == null) Console.WriteLine(name + " is not there to type in");
         else field.text = words.Length > 2 ? words[2] : "";
     }
-    else if (words[0] == "wait") SceneManager.Wait(float.Parse(name, CultureInfo.InvariantCulture));
+    else if (words[0] == "wait" && float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+        SceneManager.Wait(seconds);
     else if (words[0] == "look")
     {
         Console.WriteLine("Scene " + SceneManager.activeScene);
