@@ -109,7 +109,7 @@ public class GameTests : IDisposable
         PlayRythm(1, 1);
         WaitUntil(() => Label("Indications") == "Constellation: Draco");
         Assert.Equal("14", Label("ScoreCounter"));
-        Assert.Equal(1, RythmManager.melodyMinigameResult);
+        Assert.Equal(1, RythmManager.rythmMinigameResult);
         WaitUntil(() => SceneManager.activeScene == 5);
     }
 
@@ -151,7 +151,7 @@ public class GameTests : IDisposable
         ReachRythm();
         var chosen = PlayRythm(1, 4);
         WaitUntil(() => Shown("BadEndingSign"));
-        Assert.Equal(0, RythmManager.melodyMinigameResult);
+        Assert.Equal(0, RythmManager.rythmMinigameResult);
         Assert.Equal("11", Label("ScoreCounter"));
         SceneManager.Wait(9);
         Assert.Equal(chosen, Played(Heard(), "RythmManager"));

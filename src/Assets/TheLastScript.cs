@@ -70,14 +70,14 @@ public class TheLastScript : MonoBehaviour
             harmonyID = "A3";
         }
 
-        if (RythmManager.melodyMinigameResult == 1)
+        if (RythmManager.rythmMinigameResult == 1)
         {
             constellationRythm.text = "Draco";
             interpretationRythm.text = "Fast acting, fast paced life";
             imageRythm.sprite = images[6];
             rythmID = "R1";
         }
-        else if (RythmManager.melodyMinigameResult == 2)
+        else if (RythmManager.rythmMinigameResult == 2)
         {
             constellationRythm.text = "Hydra";
             interpretationRythm.text = "Empowered and relaxed";

@@ -23,7 +23,7 @@ public class RythmManager : MonoBehaviour {
     public int[] correctAnswersHydra;
     public int[] correctAnswersGeneral;
 
-    public static int melodyMinigameResult;
+    public static int rythmMinigameResult;
 
     // Use this for initialization
     void Start () 
@@ -291,12 +291,12 @@ public class RythmManager : MonoBehaviour {
             Debug.Log("Encontro el final Draco!");
             rythmPass = 1;
             constellationChosen = 1;
-            melodyMinigameResult = 1;
+            rythmMinigameResult = 1;
         }
         else
         {
             rythmPass = 0;
-            melodyMinigameResult = 0;
+            rythmMinigameResult = 0;
         }
         }
         else if(pathChosen ==2)
@@ -307,12 +307,12 @@ public class RythmManager : MonoBehaviour {
             Debug.Log("Encontro el final Hydra!");
             rythmPass = 1;
             constellationChosen = 2;
-            melodyMinigameResult = 2;
+            rythmMinigameResult = 2;
         }
         else
         {
             rythmPass = 0;
-            melodyMinigameResult = 0;
+            rythmMinigameResult = 0;
         }   
         }
         
